@@ -20,7 +20,7 @@ public class generateParticles : MonoBehaviour
         for (int i = 0; i < 7; i++)
         {
             GameObject g = particles[i] = CreateParticle();
-            g.tag = letters[i];
+            g.tag = letters[i + 1];
             g.GetComponent<SpriteRenderer>().color = HexToRGB(colors[i]);
         }
         ready = true;
@@ -51,8 +51,8 @@ public class generateParticles : MonoBehaviour
         p.isPrefab = false;
         g.transform.parent = GameObject.Find(particle.tag + " Particles").transform;
 
-        p.attractedTo = new string[] { letters[Random.Range(0, 7)], letters[Random.Range(0, 7)], letters[Random.Range(0, 7)], letters[Random.Range(0, 7)], letters[Random.Range(0, 7)], letters[Random.Range(0, 7)], letters[Random.Range(0, 7)] };
-        p.repelsFrom = new string[] { letters[Random.Range(0, 7)], letters[Random.Range(0, 7)], letters[Random.Range(0, 7)], letters[Random.Range(0, 7)], letters[Random.Range(0, 7)], letters[Random.Range(0, 7)], letters[Random.Range(0, 7)] };
+        p.attractedTo = new string[] { letters[Random.Range(0, 8)], letters[Random.Range(0, 8)], letters[Random.Range(0, 8)], letters[Random.Range(0, 8)], letters[Random.Range(0, 8)], letters[Random.Range(0, 8)], letters[Random.Range(0, 8)] };
+        p.repelsFrom = new string[] { letters[Random.Range(0, 8)], letters[Random.Range(0, 8)], letters[Random.Range(0, 8)], letters[Random.Range(0, 8)], letters[Random.Range(0, 8)], letters[Random.Range(0, 8)], letters[Random.Range(0, 8)] };
         
         p.aForce = Random.Range(10f, 1000f);
         p.rForce = Random.Range(10f, 1000f);
