@@ -22,10 +22,10 @@ public class particleMovement : MonoBehaviour
     void Update()
     {
         if (isPrefab) return;
-        int firstTags = 0;
-        int secondTags = 0;
-        Vector3 force = Vector3.zero;
-        Vector3 force2 = Vector3.zero;
+        int attractors = 0;
+        int repellers = 0;
+        Vector3 attraction = Vector3.zero;
+        Vector3 repulsion = Vector3.zero;
 
         #region force from attraction
         foreach (string s in attractedTo) // for each string in the attractor
@@ -37,8 +37,8 @@ public class particleMovement : MonoBehaviour
                     // moves towards average of all similar tags
                     if (g.transform != transform)
                     {
-                        firstTags += 1;
-                        force += (g.transform.position - transform.position).normalized * 1 / Mathf.Pow(Vector2.Distance(g.transform.position, transform.position), 2) * g.GetComponent<Rigidbody2D>().mass;
+                        attractors += 1;
+                        attraction += (g.transform.position - transform.position).normalized * 1 / Mathf.Pow(Vector2.Distance(g.transform.position, transform.position), 2) * g.GetComponent<Rigidbody2D>().mass;
                     }
                 }
             }
@@ -55,18 +55,18 @@ public class particleMovement : MonoBehaviour
                     // moves away from average of all similar tags
                     if (g.transform != transform)
                     {
-                        secondTags += 1;
-                        force2 += (g.transform.position - transform.position).normalized * 1 / Mathf.Pow(Vector2.Distance(g.transform.position, transform.position), 2) * g.GetComponent<Rigidbody2D>().mass;
+                        repellers += 1;
+                        repulsion += (g.transform.position - transform.position).normalized * 1 / Mathf.Pow(Vector2.Distance(g.transform.position, transform.position), 2) * g.GetComponent<Rigidbody2D>().mass;
                     }
                 }
             }
         }
         #endregion
 
-        force /= firstTags;
-        force2 /= secondTags;
+        attraction /= attractors;
+        repulsion /= repellers;
 
-        if (!float.IsNaN(force.x) || !float.IsNaN(force.y)) rb.AddForce(force * speed * aForce * gameManager.GetComponent<gameProperties>().globalForce * Time.deltaTime);
-        if (!float.IsNaN(force2.x) || !float.IsNaN(force2.y)) rb.AddForce(force2 * speed * rForce * -1 * gameManager.GetComponent<gameProperties>().globalForce * Time.deltaTime);
+        if (!float.IsNaN(attraction.x) || !float.IsNaN(attraction.y)) rb.AddForce(attraction * speed * aForce * gameManager.GetComponent<gameProperties>().globalForce * Time.deltaTime);
+        if (!float.IsNaN(repulsion.x) || !float.IsNaN(repulsion.y)) rb.AddForce(repulsion * speed * rForce * -1 * gameManager.GetComponent<gameProperties>().globalForce * Time.deltaTime);
     }
 }
