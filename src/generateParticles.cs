@@ -32,7 +32,7 @@ public class generateParticles : MonoBehaviour
         timer += Time.deltaTime;
         if(timer > interval && count < number)
         {
-            GameObject g = Instantiate(particles[Random.Range(0, 7)], new Vector3(Random.Range(-5, 5), Random.Range(-5, 5), 0), Quaternion.identity);
+            Instantiate(particles[Random.Range(0, 7)], new Vector3(Random.Range(-5, 5), Random.Range(-5, 5), 0), Quaternion.identity);
             timer = 0;
             count++;
         }
